@@ -1,0 +1,15 @@
+using UnityEditor;
+using UnityEngine;
+
+public class EndScript : MonoBehaviour
+{
+	public void Quit()
+	{
+#if UNITY_EDITOR
+		EditorApplication.isPlaying = false;
+
+#else
+            Application.Quit();
+#endif
+	}
+}
