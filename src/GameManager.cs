@@ -605,6 +605,8 @@ public class GameManager : MonoBehaviour
 					if (!player1.ButtonPressedRecently)
 					{
 						player1.DecreaseHealthBy(HealthDecreaseForIncorrectInput);
+						P1IncorrectImage.gameObject.SetActive(true);
+						P1IncorrectImageTimer = MaxTimeForIncorrectImageShown;
 						// Ensuring that we only deduct on first incorrect input
 						player1.ButtonPressedRecently = true;
 					}
@@ -630,6 +632,8 @@ public class GameManager : MonoBehaviour
 					if (!player2.ButtonPressedRecently)
 					{
 						player2.DecreaseHealthBy(HealthDecreaseForIncorrectInput);
+						P2IncorrectImage.gameObject.SetActive(true);
+						P2IncorrectImageTimer = MaxTimeForIncorrectImageShown;
 						player2.ButtonPressedRecently = true;
 					}
 					break;
