@@ -119,7 +119,7 @@ public static class Scenes
 			foreach (GameObject obj in PlayerLoop.scene.Where(obj => obj.GetComponent<SpriteRenderer>() != null && (obj.transform.position.x < 0) == (lane == 1)))
 			{
 				SpriteRenderer button = obj.GetComponent<SpriteRenderer>();
-				screen.Append(" " + button.sprite.name + " at y " + obj.transform.position.y.ToString("F2") + (button.color.Equals(Color.white) ? "" : " tinted " + button.color) + ";");
+				screen.Append(" " + button.sprite.name + " at y " + obj.transform.position.y.ToString("F3") + (button.color.Equals(Color.white) ? "" : " tinted " + button.color) + ";");
 			}
 			screen.AppendLine();
 		}

@@ -1,4 +1,4 @@
-// Stands in for the Unity editor's API, so that `using UnityEditor;` resolves; this is a player build, where it is not used.
+// Stands in for the Unity engine's editor API, so that `using UnityEditor;` resolves; a player build, as this is, does not use it.
 namespace UnityEditor
 {
 	public static class EditorApplication
