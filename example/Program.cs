@@ -19,7 +19,8 @@ while (running && (line = Console.ReadLine()) != null)
 	string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 	if (words.Length == 2 && words[0] == "wait")
 	{
-		for (int frame = 0; frame < Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Scenes.FrameStep); frame++)
+		double frames = Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Scenes.FrameStep);
+		for (int frame = 0; frame < frames; frame++)
 		{
 			PlayerLoop.Step(Scenes.FrameStep, new Dictionary<string, float>());
 		}

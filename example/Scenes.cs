@@ -1,6 +1,7 @@
 // The host's part of the Unity engine: Unity would load these scenes from its scene files and wire the scripts' fields
 // from the editor; here they are built in code, with blank placeholder sprites and music, and the screen is printed as text.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -80,6 +81,15 @@ public static class Scenes
 	}
 
 	/// <summary>
+	/// The buttons in a player's lane, the oldest first
+	/// </summary>
+	public static List<SpriteRenderer> Lane(int player)
+	{
+		return PlayerLoop.scene.Select(obj => obj.GetComponent<SpriteRenderer>())
+			.Where(button => button != null && (button.transform.position.x < 0) == (player == 1)).ToList();
+	}
+
+	/// <summary>
 	/// The screen, read from the scene's objects as a renderer would draw them
 	/// </summary>
 	public static string Screen()
@@ -113,13 +123,12 @@ public static class Scenes
 
 		InputLogic hitArea = Game.ButtonPrefab.GetComponent<InputLogic>();
 		screen.AppendLine("Hit area: y from " + hitArea.HitAreaBottom + " to " + hitArea.HitAreaTop);
-		for (int lane = 1; lane <= 2; lane++)
+		for (int player = 1; player <= 2; player++)
 		{
-			screen.Append("P" + lane + " lane:");
-			foreach (GameObject obj in PlayerLoop.scene.Where(obj => obj.GetComponent<SpriteRenderer>() != null && (obj.transform.position.x < 0) == (lane == 1)))
+			screen.Append("P" + player + " lane:");
+			foreach (SpriteRenderer button in Lane(player))
 			{
-				SpriteRenderer button = obj.GetComponent<SpriteRenderer>();
-				screen.Append(" " + button.sprite.name + " at y " + obj.transform.position.y.ToString("F3") + (button.color.Equals(Color.white) ? "" : " tinted " + button.color) + ";");
+				screen.Append(" " + button.sprite.name + " at y " + button.transform.position.y.ToString("F3") + (button.color.Equals(Color.white) ? "" : " tinted " + button.color) + ";");
 			}
 			screen.AppendLine();
 		}

@@ -48,17 +48,9 @@ public class GameTests
 		}
 	}
 
-	/// <summary>
-	/// The buttons in a player's lane, the oldest first
-	/// </summary>
-	private static List<GameObject> Lane(int player)
+	private static (string, float) Press(int player, SpriteRenderer button)
 	{
-		return PlayerLoop.scene.Where(obj => obj.GetComponent<SpriteRenderer>() != null && (obj.transform.position.x < 0) == (player == 1)).ToList();
-	}
-
-	private static (string, float) Press(int player, GameObject button)
-	{
-		(string name, float value) = Presses[button.GetComponent<SpriteRenderer>().sprite.name];
+		(string name, float value) = Presses[button.sprite.name];
 		return ("P" + player + name, value);
 	}
 
@@ -72,7 +64,7 @@ public class GameTests
 	/// </summary>
 	private static void StartPlaying()
 	{
-		while (Lane(1).Count == 0)
+		while (Scenes.Lane(1).Count == 0)
 		{
 			Frame();
 		}
@@ -109,8 +101,8 @@ public class GameTests
 
 		Frame(("P1A", 1), ("P2RT", 1));
 		Play(GameManager.MaxGraceTime - 0.2f);
-		Assert.Empty(Lane(1));
-		Assert.Empty(Lane(2));
+		Assert.Empty(Scenes.Lane(1));
+		Assert.Empty(Scenes.Lane(2));
 		Assert.Equal(200, game.player1.Health);
 		Assert.Equal(200, game.player2.Health);
 		Assert.False(game.GlobalButton.activeSelf);
@@ -120,23 +112,23 @@ public class GameTests
 	public void ButtonsComeOneASecondAtTheSpawnPointsAndFasterAsTheGameSpeedsUp()
 	{
 		StartPlaying();
-		Assert.Equal(GameObject.FindGameObjectWithTag("Player1SpawnLocation").transform.position, Lane(1)[0].transform.position);
-		Assert.Equal(GameObject.FindGameObjectWithTag("Player2SpawnLocation").transform.position, Lane(2)[0].transform.position);
-		Assert.Contains(Lane(1)[0].GetComponent<SpriteRenderer>().sprite.name, Presses.Keys);
+		Assert.Equal(GameObject.FindGameObjectWithTag("Player1SpawnLocation").transform.position, Scenes.Lane(1)[0].transform.position);
+		Assert.Equal(GameObject.FindGameObjectWithTag("Player2SpawnLocation").transform.position, Scenes.Lane(2)[0].transform.position);
+		Assert.Contains(Scenes.Lane(1)[0].sprite.name, Presses.Keys);
 
 		Play(0.9f);
-		Assert.Single(Lane(1));
+		Assert.Single(Scenes.Lane(1));
 		Play(0.3f);
-		Assert.Equal(2, Lane(1).Count);
-		Assert.Equal(2, Lane(2).Count);
-		Assert.Equal(Color.yellow, Lane(1)[0].GetComponent<SpriteRenderer>().color);
-		Assert.Equal(Color.white, Lane(1)[1].GetComponent<SpriteRenderer>().color);
+		Assert.Equal(2, Scenes.Lane(1).Count);
+		Assert.Equal(2, Scenes.Lane(2).Count);
+		Assert.Equal(Color.yellow, Scenes.Lane(1)[0].color);
+		Assert.Equal(Color.white, Scenes.Lane(1)[1].color);
 
 		GameManager.SpeedIncreaseMultiplierValue = 2;
-		float y = Lane(1)[1].transform.position.y;
+		float y = Scenes.Lane(1)[1].transform.position.y;
 		Play(0.7f);
-		Assert.Equal(3, Lane(1).Count);
-		Assert.Equal(y - 0.7f * 2 * 2, Lane(1)[1].transform.position.y, 1);
+		Assert.Equal(3, Scenes.Lane(1).Count);
+		Assert.Equal(y - 0.7f * 2 * 2, Scenes.Lane(1)[1].transform.position.y, 1);
 	}
 
 	[Fact]
@@ -144,33 +136,33 @@ public class GameTests
 	{
 		InputLogic hitArea = game.ButtonPrefab.GetComponent<InputLogic>();
 		StartPlaying();
-		Frame(Press(1, Lane(1)[0]));
+		Frame(Press(1, Scenes.Lane(1)[0]));
 		Assert.Equal(-10, game.P1Slider.value - game.P2Slider.value, 3);
 		Assert.True(game.P1IncorrectImage.gameObject.activeSelf);
 		Play(0.6f);
 		Assert.False(game.P1IncorrectImage.gameObject.activeSelf);
 
-		string wrong = Press(1, Lane(1)[0]).Item1 == "P1RT" ? "P1LT" : "P1RT";
+		string wrong = Press(1, Scenes.Lane(1)[0]).Item1 == "P1RT" ? "P1LT" : "P1RT";
 		for (int frame = 0; frame < 10; frame++)
 		{
 			Frame((wrong, 1));
 		}
 		Assert.Equal(-20, game.P1Slider.value - game.P2Slider.value, 3);
 
-		GameObject button = Lane(1)[0];
+		SpriteRenderer button = Scenes.Lane(1)[0];
 		while (button.transform.position.y > hitArea.HitAreaTop)
 		{
 			Frame();
 		}
 		Frame(Press(1, button));
 		Assert.Equal(-5, game.P1Slider.value - game.P2Slider.value, 3);
-		Assert.DoesNotContain(button, Lane(1));
+		Assert.DoesNotContain(button, Scenes.Lane(1));
 
-		while (Lane(1)[0].transform.position.y > hitArea.HitAreaBottom - 0.3f)
+		while (Scenes.Lane(1)[0].transform.position.y > hitArea.HitAreaBottom - 0.3f)
 		{
 			Frame();
 		}
-		Frame(Press(1, Lane(1)[0]));
+		Frame(Press(1, Scenes.Lane(1)[0]));
 		Assert.Equal(-15, game.P1Slider.value - game.P2Slider.value, 3);
 	}
 
@@ -234,8 +226,8 @@ public class GameTests
 		Assert.True(game.GameOverCanvas.activeSelf);
 		Assert.True(game.Player2Win.enabled);
 		Assert.False(game.Player1Win.enabled);
-		Assert.Empty(Lane(1));
-		Assert.Empty(Lane(2));
+		Assert.Empty(Scenes.Lane(1));
+		Assert.Empty(Scenes.Lane(2));
 	}
 
 	[Fact]
