@@ -1,6 +1,5 @@
 // The host's part of the Unity engine: plays the game one typed line a frame and prints the screen after each line.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -19,11 +18,7 @@ while (running && (line = Console.ReadLine()) != null)
 	string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 	if (words.Length == 2 && words[0] == "wait")
 	{
-		double frames = Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Scenes.FrameStep);
-		for (int frame = 0; frame < frames; frame++)
-		{
-			PlayerLoop.Step(Scenes.FrameStep, new Dictionary<string, float>());
-		}
+		Scenes.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
 	}
 	else if (line.Trim() == "quit" && Scenes.QuitButton != null)
 	{

@@ -81,6 +81,18 @@ public static class Scenes
 	}
 
 	/// <summary>
+	/// Plays this many seconds of frames with nothing held
+	/// </summary>
+	public static void Wait(float seconds)
+	{
+		double frames = Math.Round(seconds / FrameStep);
+		for (int frame = 0; frame < frames; frame++)
+		{
+			PlayerLoop.Step(FrameStep, new Dictionary<string, float>());
+		}
+	}
+
+	/// <summary>
 	/// The buttons in a player's lane, the oldest first
 	/// </summary>
 	public static List<SpriteRenderer> Lane(int player)

@@ -326,7 +326,10 @@ namespace UnityEngine
 			{
 				foreach (MonoBehaviour behaviour in obj.components.OfType<MonoBehaviour>().ToArray())
 				{
-					if (!obj.activeSelf) break;
+					if (!obj.activeSelf)
+					{
+						break;
+					}
 					if (!behaviour.started)
 					{
 						behaviour.started = true;

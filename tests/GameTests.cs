@@ -40,14 +40,6 @@ public class GameTests
 		PlayerLoop.Step(Scenes.FrameStep, held.ToDictionary(input => input.name, input => input.value));
 	}
 
-	private static void Play(float seconds)
-	{
-		for (int frame = 0; frame < Math.Round(seconds / Scenes.FrameStep); frame++)
-		{
-			Frame();
-		}
-	}
-
 	private static (string, float) Press(int player, SpriteRenderer button)
 	{
 		(string name, float value) = Presses[button.sprite.name];
@@ -100,7 +92,7 @@ public class GameTests
 		Assert.False(game.GameOverCanvas.activeSelf);
 
 		Frame(("P1A", 1), ("P2RT", 1));
-		Play(GameManager.MaxGraceTime - 0.2f);
+		Scenes.Wait(GameManager.MaxGraceTime - 0.2f);
 		Assert.Empty(Scenes.Lane(1));
 		Assert.Empty(Scenes.Lane(2));
 		Assert.Equal(200, game.player1.Health);
@@ -116,9 +108,9 @@ public class GameTests
 		Assert.Equal(GameObject.FindGameObjectWithTag("Player2SpawnLocation").transform.position, Scenes.Lane(2)[0].transform.position);
 		Assert.Contains(Scenes.Lane(1)[0].sprite.name, Presses.Keys);
 
-		Play(0.9f);
+		Scenes.Wait(0.9f);
 		Assert.Single(Scenes.Lane(1));
-		Play(0.3f);
+		Scenes.Wait(0.3f);
 		Assert.Equal(2, Scenes.Lane(1).Count);
 		Assert.Equal(2, Scenes.Lane(2).Count);
 		Assert.Equal(Color.yellow, Scenes.Lane(1)[0].color);
@@ -126,7 +118,7 @@ public class GameTests
 
 		GameManager.SpeedIncreaseMultiplierValue = 2;
 		float y = Scenes.Lane(1)[1].transform.position.y;
-		Play(0.7f);
+		Scenes.Wait(0.7f);
 		Assert.Equal(3, Scenes.Lane(1).Count);
 		Assert.Equal(y - 0.7f * 2 * 2, Scenes.Lane(1)[1].transform.position.y, 1);
 	}
@@ -139,7 +131,7 @@ public class GameTests
 		Frame(Press(1, Scenes.Lane(1)[0]));
 		Assert.Equal(-10, game.P1Slider.value - game.P2Slider.value, 3);
 		Assert.True(game.P1IncorrectImage.gameObject.activeSelf);
-		Play(0.6f);
+		Scenes.Wait(0.6f);
 		Assert.False(game.P1IncorrectImage.gameObject.activeSelf);
 
 		string wrong = Press(1, Scenes.Lane(1)[0]).Item1 == "P1RT" ? "P1LT" : "P1RT";
@@ -179,9 +171,9 @@ public class GameTests
 
 		int presser = chosen == 2 ? 2 : 1;
 		Frame(("P" + presser + button, 1));
-		Play(0.5f);
+		Scenes.Wait(0.5f);
 		Assert.Equal(200, Bar(presser).value);
-		Play(1);
+		Scenes.Wait(1);
 		Assert.Equal(215, Bar(presser).value);
 		Assert.False(game.GlobalButton.activeSelf);
 	}
@@ -195,7 +187,7 @@ public class GameTests
 		while ((chosen = WaitForGlobalButton()) == 3)
 		{
 			float both = game.P1Slider.value;
-			Play(3.5f);
+			Scenes.Wait(3.5f);
 			Assert.Equal(both - 20, game.P1Slider.value);
 			Assert.Equal(both - 20, game.P2Slider.value);
 		}
@@ -204,7 +196,7 @@ public class GameTests
 		float start = Bar(other).value;
 		Frame(("P" + other + game.GlobalButton.GetComponent<Image>().sprite.name, 1));
 		Assert.Equal(start - 10, Bar(other).value);
-		Play(3.5f);
+		Scenes.Wait(3.5f);
 		Assert.Equal(start - 10, Bar(other).value);
 		Assert.Equal(start - 20, Bar(chosen).value);
 	}
@@ -214,7 +206,7 @@ public class GameTests
 	{
 		StartPlaying();
 		float start = game.P1Slider.value;
-		Play(1);
+		Scenes.Wait(1);
 		Assert.Equal(start - 10, game.P1Slider.value, 3);
 
 		Frame(("P1A", 1));
@@ -242,7 +234,7 @@ public class GameTests
 			Frame();
 		}
 		Assert.False(game.GameOverCanvas.activeSelf);
-		Play(1);
+		Scenes.Wait(1);
 		Assert.True(game.GameOverCanvas.activeSelf);
 		Assert.True(game.Player1Win.enabled);
 		Assert.False(game.Player2Win.enabled);
@@ -271,12 +263,12 @@ public class GameTests
 	{
 		Scenes.MusicFrequency = 120;
 		SceneManager.LoadScene("MainMenu");
-		Play(1);
+		Scenes.Wait(1);
 		Assert.Equal(1, Scenes.Cube.transform.position.z, 3);
 
 		Scenes.MusicFrequency = 44100;
 		SceneManager.LoadScene("MainMenu");
-		Play(1);
+		Scenes.Wait(1);
 		Assert.Equal(0, Scenes.Cube.transform.position.z);
 		Assert.Equal(75, Scenes.Cube.transform.rotation.eulerAngles.z, 3);
 	}
