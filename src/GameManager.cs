@@ -48,6 +48,7 @@ public class GameManager : MonoBehaviour
 	{
 		player1 = new Player();
 		player2 = new Player();
+		SpeedIncreaseMultiplierValue = 1;
 
 		GlobalButtonTimer.maxValue = MaxTimeToPressGlobalInput;
 		GlobalButtonTimer.value = MaxTimeToPressGlobalInput;
@@ -503,6 +504,7 @@ public class GameManager : MonoBehaviour
 				if(CheckGlobalInputPress(1) && CheckGlobalInputPress(2))
 				{
 					BothPressedGlobalInput = true;
+					PlayerThatPressedGlobalInput = 3;
 					switch (PlayerToPressGlobalInput)
 					{
 						case 1:

@@ -27,7 +27,6 @@ public class GameTests
 
 	public GameTests()
 	{
-		GameManager.SpeedIncreaseMultiplierValue = 1;
 		GameManager.MinTimeToNextGlobalInput = 5;
 		GameManager.MaxTimeToNextGlobalInput = 10;
 		PlayerLoop.buildScene = Scenes.Build;
@@ -179,7 +178,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void GlobalButtonCostsTheOtherPlayer10AndEachChosenPlayer20WhenNobodyPressesIt()
+	public void GlobalButtonCostsTheOtherPlayer10AndEachChosenPlayer20WhenNobodyPressesItAndBothPressingAtOnceEndsIt()
 	{
 		game.HealthDecreaseOverTime = 0;
 		GameManager.MinTimeToNextGlobalInput = GameManager.MaxTimeToNextGlobalInput = 2.5f;
@@ -199,6 +198,16 @@ public class GameTests
 		Scenes.Wait(3.5f);
 		Assert.Equal(start - 10, Bar(other).value);
 		Assert.Equal(start - 20, Bar(chosen).value);
+
+		chosen = WaitForGlobalButton();
+		float p1 = game.P1Slider.value, p2 = game.P2Slider.value;
+		string global = game.GlobalButton.GetComponent<Image>().sprite.name;
+		GameManager.MinTimeToNextGlobalInput = GameManager.MaxTimeToNextGlobalInput = 100;
+		Frame(("P1" + global, 1), ("P2" + global, 1));
+		Scenes.Wait(3.5f);
+		Assert.False(game.GlobalButton.activeSelf);
+		Assert.Equal(p1 - (chosen == 1 ? 0 : 10), game.P1Slider.value);
+		Assert.Equal(p2 - (chosen == 2 ? 0 : 10), game.P2Slider.value);
 	}
 
 	[Fact]
@@ -241,7 +250,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void StartAfterGameOverOpensTheMainMenu()
+	public void StartAfterGameOverOpensTheMainMenuAndTheNextMatchStartsAtFirstSpeed()
 	{
 		StartPlaying();
 		Frame(("P1Start", 1));
@@ -256,6 +265,11 @@ public class GameTests
 		Assert.Null(Scenes.Game);
 		Assert.NotNull(Scenes.Cube);
 		Assert.DoesNotContain(game.gameObject, PlayerLoop.scene);
+
+		// Another match in the same run of the player
+		SceneManager.LoadScene("Game");
+		Frame();
+		Assert.Equal(1, GameManager.SpeedIncreaseMultiplierValue);
 	}
 
 	[Fact]
