@@ -154,29 +154,29 @@ public class GameManager : MonoBehaviour
 
 
 			//If player has no active inputs, they can't lose points anymore
-			bool b = true;
+			bool noneColliding = true;
 			foreach (GameObject item in player1.InputGameObjects)
 			{
 				if (item.GetComponent<InputLogic>().Colliding)
 				{
-					b = false;
+					noneColliding = false;
 					break;
 				}
 			}
-			if (b)
+			if (noneColliding)
 			{
 				player1.CanScore = false;
 			}
-			b = true;
+			noneColliding = true;
 			foreach (GameObject item in player2.InputGameObjects)
 			{
 				if (item.GetComponent<InputLogic>().Colliding)
 				{
-					b = false;
+					noneColliding = false;
 					break;
 				}
 			}
-			if (b)
+			if (noneColliding)
 			{
 				player2.CanScore = false;
 			}
