@@ -4,7 +4,7 @@ public class CubeSpin : MonoBehaviour
 {
     public GameObject musicM;
 
-    AudioSource aU;
+    AudioSource audioSource;
     private int Freq = 0;
 
     // Use this for initialization
@@ -16,9 +16,9 @@ public class CubeSpin : MonoBehaviour
     void Update()
     {
 
-        aU = musicM.GetComponent<AudioSource>();
+        audioSource = musicM.GetComponent<AudioSource>();
 
-        Freq = aU.clip.frequency;
+        Freq = audioSource.clip.frequency;
 
         transform.Rotate(3, 3, 75 * Time.deltaTime);
 
